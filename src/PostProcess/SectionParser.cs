@@ -185,56 +185,56 @@ namespace ZalreLia.PostProcess
 
             // The reported range is the lowest start and highest end over all spans, so it also
             // covers lines that belong to children.
-            foreach (SectionPosition positionMegastructure in sectionBeingSearched.sectionPositions)
+            foreach (SectionPosition sectionPosition in sectionBeingSearched.sectionPositions)
             {
-                // records the very starting line number for all megastruct instances
-                if (startLineCount == -1 || positionMegastructure.startLine < startLineCount)
+                // records the very starting line number for all section positions
+                if (startLineCount == -1 || sectionPosition.startLine < startLineCount)
                 {
-                    startLineCount = positionMegastructure.startLine;
+                    startLineCount = sectionPosition.startLine;
                 }
 
-                if (startLineCount == -1 || positionMegastructure.endLine > endingLineCount)
+                if (startLineCount == -1 || sectionPosition.endLine > endingLineCount)
                 {
-                    endingLineCount = positionMegastructure.endLine;
+                    endingLineCount = sectionPosition.endLine;
                 }
 
                 // iterate through all the line positions of the current section
-                for (int i = positionMegastructure.startLine; i <= positionMegastructure.endLine; i++)
+                for (int i = sectionPosition.startLine; i <= sectionPosition.endLine; i++)
                 {
                     string currentLine = fileLines[i];
 
                     // case differentiating code for substring calling of currentLine. This is to yield postively substring results dur to wrong substring parameters
-                    if (i == positionMegastructure.startLine && i == positionMegastructure.endLine)
+                    if (i == sectionPosition.startLine && i == sectionPosition.endLine)
                     {
                         // The start index is inclusive and the end index exclusive, so the opening
                         // delimiter is searched and the closing one is not. For the span
                         // (1,6)-(1,11) this reads 5 characters, "{ x; ".
-                        int substringLength = positionMegastructure.endCharIndex - positionMegastructure.startCharIndex;
+                        int substringLength = sectionPosition.endCharIndex - sectionPosition.startCharIndex;
 
-                        if (currentLine.Substring(positionMegastructure.startCharIndex, substringLength).Contains(stringBeingSearchedFor))
+                        if (currentLine.Substring(sectionPosition.startCharIndex, substringLength).Contains(stringBeingSearchedFor))
                         {
                             containsFileName = true;
                         }
                     }
-                    else if (i == positionMegastructure.startLine)
+                    else if (i == sectionPosition.startLine)
                     {
-                        int substringLength = currentLine.Length - positionMegastructure.startCharIndex;
-                        if (currentLine.Substring(positionMegastructure.startCharIndex, substringLength).Contains(stringBeingSearchedFor))
+                        int substringLength = currentLine.Length - sectionPosition.startCharIndex;
+                        if (currentLine.Substring(sectionPosition.startCharIndex, substringLength).Contains(stringBeingSearchedFor))
                         {
                             containsFileName = true;
                         }
                     }
-                    else if (i == positionMegastructure.endLine)
+                    else if (i == sectionPosition.endLine)
                     {
                         // Only the text before endCharIndex; the delimiter there is excluded.
-                        if (currentLine.Substring(0, positionMegastructure.endCharIndex).Contains(stringBeingSearchedFor))
+                        if (currentLine.Substring(0, sectionPosition.endCharIndex).Contains(stringBeingSearchedFor))
                         {
                             containsFileName = true;
                         }
                     }
                     else
                     {
-                        // in between start and end line of megastructure instance, check if it contains string and doesn't until EOL
+                        // in between start and end line of the section position, check if it contains string and doesn't until EOL
                         if (currentLine.Contains(stringBeingSearchedFor))
                         {
                             containsFileName = true;
